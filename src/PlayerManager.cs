@@ -137,6 +137,7 @@ public class PlayerManager : MonoBehaviour
 						if(GM.BuildingTakeOver)
 						{
 							CurrentBuilding.ChangeOwner(1); // 1 = Player
+							GM.BuildingTakeOver=false;
 						}
 					}
 				}
@@ -155,9 +156,9 @@ public class PlayerManager : MonoBehaviour
 			TempC = SliderFG.color;
 			// The alpha moves by 0.05 per frame, so a full fade between 0 and 1 takes 20 frames.
 			TempC.a+=0.05f;
-			if(TempC.a>255)
+			if(TempC.a>1)
 			{
-				TempC.a=255;
+				TempC.a=1;
 			}
 			SliderFG.color=TempC;
 			SliderBG.color=TempC;
@@ -589,7 +590,7 @@ public class PlayerManager : MonoBehaviour
 				GM.SpawnPooledImpactEffect(hitInfo.point,PlayerPos,4); // type 4 is blood
 				AiEnemy EnemyPolice = hitInfo.transform.GetComponent<AiEnemy>();
 				EnemyPolice.Damage(WeaponDamage);
-				GM.SpawnPooledTextLabel(GM.PlayerGameObject.transform.position,"$1",true,false);
+				GM.SpawnPooledTextLabel(GM.PlayerGameObject.transform.position,"$5",true,false);
 				GM.Money+=5;
 				GM.UpdateMoneyLabel();
 				GM.SAVE.SaveGame(false);
@@ -1114,6 +1115,7 @@ public class PlayerManager : MonoBehaviour
 				if(!EnteredMissionArea)
 				{
 					EnteredMissionArea=true;
+					CurrentBuilding = other.GetComponent<BuildingScript>();
 					GM.StartMission_Shootout();
 				}
 			}
@@ -1125,6 +1127,7 @@ public class PlayerManager : MonoBehaviour
 				if(!EnteredMissionArea)
 				{
 					EnteredMissionArea=true;
+					CurrentBuilding = other.GetComponent<BuildingScript>();
 					GM.StartMission_Shootout();
 				}
 			}

@@ -1,0 +1,6 @@
+using UnityEngine;
+ 
+// A police officer: takes damage as pedestrians and AI cars do.
+public class AiEnemy : AiManager
+{
+}

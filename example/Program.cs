@@ -48,15 +48,15 @@ public static class Host
 	}
 
 	// The component of OBJECT (an active object's name or an active component's class) that has the
-	// member; null after saying what is missing.
-	static Component Owner(string Path, MemberTypes Kind, out string[] Parts)
+	// member (a method without arguments, a field, a property); null after saying what is missing.
+	static Component Owner(string Path, Func<Type,string,bool> Has, out string[] Parts)
 	{
 		Parts = Path.Split('.');
 		string Name = Parts[0];
 		GameObject G = GameObject.Scene.Find(O => O.activeInHierarchy && (O.name==Name || O.Components.Exists(C => C.GetType().Name==Name)));
 		if(G==null){Console.WriteLine("no active object "+Name); return null;}
 		string Member = Parts.Length>1 ? Parts[1] : "";
-		Component Found = G.Components.Find(C => C.GetType().GetMember(Member, Kind, BindingFlags.Public|BindingFlags.Instance).Length>0);
+		Component Found = G.Components.Find(C => Has(C.GetType(), Member));
 		if(Found==null){Console.WriteLine("no member '"+Member+"' on "+Name);}
 		return Found;
 	}
@@ -74,7 +74,7 @@ public static class Host
 			Frames(int.Parse(Argument));
 			break;
 		case "press":
-			C = Owner(Argument, MemberTypes.Method, out Parts);
+			C = Owner(Argument, (T,M) => T.GetMethod(M, Type.EmptyTypes)!=null, out Parts);
 			if(C!=null){C.GetType().GetMethod(Parts[1], Type.EmptyTypes).Invoke(C, BindingFlags.DoNotWrapExceptions, null, null, null);}
 			break;
 		case "touch":
@@ -85,7 +85,7 @@ public static class Host
 			Each("OnTriggerEnter", new[]{Scene.PM.gameObject}, Zone);
 			break;
 		case "set":
-			C = Owner(Argument, MemberTypes.Field, out Parts);
+			C = Owner(Argument, (T,M) => T.GetField(M)!=null, out Parts);
 			if(C!=null && Words.Length>2)
 			{
 				FieldInfo F = C.GetType().GetField(Parts[1]);
@@ -93,7 +93,7 @@ public static class Host
 			}
 			break;
 		case "print":
-			C = Owner(Argument, MemberTypes.Field|MemberTypes.Property, out Parts);
+			C = Owner(Argument, (T,M) => T.GetField(M)!=null || T.GetProperty(M)!=null, out Parts);
 			if(C!=null){Console.WriteLine(Argument+" = "+Print(C, Parts));}
 			break;
 		default:

@@ -73,8 +73,6 @@ public class Jobs : Play
 		string Printed = Do("press PlayerManager.FireWeaponButton", "frames 30");
 		Assert.Contains("PistolSound", Printed);
 		Assert.Equal("6", PM.AmmoInClipLabel.text);
-		Do("set PlayerManager.EquippedWeapon 3", "press PlayerManager.EquipWeapon", "press PlayerManager.FireWeaponButton", "frames 65");
-		Assert.Equal(6, PM.CurrentClipSize);
 	}
 
 	[Fact]

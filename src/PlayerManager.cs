@@ -73,6 +73,7 @@ public class PlayerManager : MonoBehaviour
 	private float CheckEnemyInRange;
 	private bool FireWhenReady;
 	private float WeaponDelayTimer;
+	private float ReloadTimer;
 	private int TimesFiredInSalvo;
 	public bool Reloading;
 	private bool BuildingWaitToMove;
@@ -314,13 +315,13 @@ public class PlayerManager : MonoBehaviour
 			{
 				int WeaponFunction = EquippedWeapon;
 				AmmoInClipLabel.text = "-";
-				// WeaponDelayTimer is zero only on the first reload frame, so the sound plays once
+				// ReloadTimer is zero only on the first reload frame, so the sound plays once
 				// per reload.
-				if(WeaponDelayTimer==0){GM.SM.PlayReloading();}
-				WeaponDelayTimer+=Time.deltaTime;
-				if(WeaponDelayTimer>1)
+				if(ReloadTimer==0){GM.SM.PlayReloading();}
+				ReloadTimer+=Time.deltaTime;
+				if(ReloadTimer>1)
 				{
-					WeaponDelayTimer=0;
+					ReloadTimer=0;
 					Reloading=false;
  
 					// Weapons 1 to 4 draw on PistolAmmo, 5 to 8 on RifleAmmo and 9 to 12 on
@@ -387,7 +388,7 @@ public class PlayerManager : MonoBehaviour
 					if(PistolAmmo<=0 && CurrentClipSize<=0)
 					{
 						Reloading=false;
-						WeaponDelayTimer=0;
+						ReloadTimer=0;
 						GM.POPM.NewPopMenu(2,false,4,"You ran out of ammo!\nWould you like to switch weapons or buy ammo?",null,false,"No","yes");
 					}
 				}
@@ -397,7 +398,7 @@ public class PlayerManager : MonoBehaviour
 					if(RifleAmmo<=0 && CurrentClipSize<=0)
 					{
 						Reloading=false;
-						WeaponDelayTimer=0;
+						ReloadTimer=0;
 						GM.POPM.NewPopMenu(2,false,4,"You ran out of ammo!\nWould you like to switch weapons or buy ammo?",null,false,"No","yes");
 					}
 				}
@@ -407,7 +408,7 @@ public class PlayerManager : MonoBehaviour
 					if(ShotgunAmmo<=0 && CurrentClipSize<=0)
 					{
 						Reloading=false;
-						WeaponDelayTimer=0;
+						ReloadTimer=0;
 						GM.POPM.NewPopMenu(2,false,4,"You ran out of ammo!\nWould you like to switch weapons or buy ammo?",null,false,"No","yes");
 					}
 				}

@@ -105,6 +105,10 @@ public class Jobs : Play
 		Combat();
 		Assert.Equal(7, PM.CurrentClipSize);
 		Assert.Equal("63", PM.AmmoInInventoryLabel.text);
+		// The shot that empties the clip starts one reload of one second, with one sound.
+		string Printed = Do("set PlayerManager.CurrentClipSize 1", "press PlayerManager.FireWeaponButton", "frames 62");
+		Assert.Single(Printed.Split('\n'), Line => Line.Trim()=="Reloading");
+		Assert.Equal(7, PM.CurrentClipSize);
 		Do("set PlayerManager.PistolAmmo 0");
 		Shoot(7);
 		Assert.True(GM.POPM.gameObject.activeSelf);

@@ -85,7 +85,7 @@ public class PlayerManager : MonoBehaviour
 	private float Stamina;
 	public bool PlayerTired;
  
-	private bool FinishSHootoutMission;
+	private bool FinishShootoutMission;
 	private float ShootoutFinishTimer;
  
 	public float CheckEstateTimer;
@@ -118,7 +118,7 @@ public class PlayerManager : MonoBehaviour
  
 	void Update () 
 	{
-		if(FinishSHootoutMission)
+		if(FinishShootoutMission)
 		{
 			ShootoutFinishTimer+=Time.deltaTime;
 			// Only a mission of type 3 finishes here, and the building changes owner only when the
@@ -126,7 +126,7 @@ public class PlayerManager : MonoBehaviour
 			if(ShootoutFinishTimer>2)
 			{
 				ShootoutFinishTimer=0;
-				FinishSHootoutMission=false;
+				FinishShootoutMission=false;
 				GM.WalkingControls.SetActive(true);
 				ExitCombatMode();
 				Debug.Log("All Gangsters defeated");
@@ -560,7 +560,7 @@ public class PlayerManager : MonoBehaviour
 					{ // All gangsters are dead, enable walking controls
 						// The finish is not run here. Update waits 2 seconds after this flag
 						// before restoring controls and closing the mission.
-						FinishSHootoutMission=true;
+						FinishShootoutMission=true;
 						GM.SpawnPooledTextLabel(GM.PlayerGameObject.transform.position,"+30XP",false,false);
 					}else
 					{

@@ -313,7 +313,6 @@ public class PlayerManager : MonoBehaviour
  
 			if(Reloading)
 			{
-				int WeaponFunction = EquippedWeapon;
 				AmmoInClipLabel.text = "-";
 				// ReloadTimer is zero only on the first reload frame, so the sound plays once
 				// per reload.
@@ -326,7 +325,7 @@ public class PlayerManager : MonoBehaviour
  
 					// Weapons 1 to 4 draw on PistolAmmo, 5 to 8 on RifleAmmo and 9 to 12 on
 					// ShotgunAmmo. The same grouping is used throughout this class.
-					if(WeaponFunction==1 || WeaponFunction==2 || WeaponFunction==3 || WeaponFunction==4)
+					if(EquippedWeapon==1 || EquippedWeapon==2 || EquippedWeapon==3 || EquippedWeapon==4)
 					{
 						// The clip is filled from its class reserve up to WeaponClipSize. With a
 						// clip size of 7 and 5 rounds in reserve, the clip gets 5 and the reserve
@@ -345,7 +344,7 @@ public class PlayerManager : MonoBehaviour
 						}
 						AmmoInInventoryLabel.text = ""+PistolAmmo;
 					}
-					if(WeaponFunction==5 || WeaponFunction==6 || WeaponFunction==7 || WeaponFunction==8)
+					if(EquippedWeapon==5 || EquippedWeapon==6 || EquippedWeapon==7 || EquippedWeapon==8)
 					{
 						if(RifleAmmo>=WeaponClipSize)
 						{
@@ -360,7 +359,7 @@ public class PlayerManager : MonoBehaviour
 						}
 						AmmoInInventoryLabel.text = ""+RifleAmmo;
 					}
-					if(WeaponFunction==9 || WeaponFunction==10 || WeaponFunction==11 || WeaponFunction==12)
+					if(EquippedWeapon==9 || EquippedWeapon==10 || EquippedWeapon==11 || EquippedWeapon==12)
 					{
 						if(ShotgunAmmo>=WeaponClipSize)
 						{
@@ -383,7 +382,7 @@ public class PlayerManager : MonoBehaviour
 				// This runs on every reload frame. With both reserve and clip empty, the reload is
 				// cancelled and the menu shown on the first frame rather than after the one second
 				// wait.
-				if(WeaponFunction==1 || WeaponFunction==2 || WeaponFunction==3 || WeaponFunction==4)
+				if(EquippedWeapon==1 || EquippedWeapon==2 || EquippedWeapon==3 || EquippedWeapon==4)
 				{
 					if(PistolAmmo<=0 && CurrentClipSize<=0)
 					{
@@ -393,7 +392,7 @@ public class PlayerManager : MonoBehaviour
 					}
 				}
  
-				if(WeaponFunction==5 || WeaponFunction==6 || WeaponFunction==7 || WeaponFunction==8)
+				if(EquippedWeapon==5 || EquippedWeapon==6 || EquippedWeapon==7 || EquippedWeapon==8)
 				{
 					if(RifleAmmo<=0 && CurrentClipSize<=0)
 					{
@@ -403,7 +402,7 @@ public class PlayerManager : MonoBehaviour
 					}
 				}
  
-				if(WeaponFunction==9 || WeaponFunction==10 || WeaponFunction==11 || WeaponFunction==12)
+				if(EquippedWeapon==9 || EquippedWeapon==10 || EquippedWeapon==11 || EquippedWeapon==12)
 				{
 					if(ShotgunAmmo<=0 && CurrentClipSize<=0)
 					{

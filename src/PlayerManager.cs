@@ -695,20 +695,14 @@ public class PlayerManager : MonoBehaviour
  
 		float JoyStickLeftAxeHorizontal = 0;
 		float JoyStickLeftAxeVertical = 0;
-		float JoyStickRightAxeHorizontal = 0;
-		float JoyStickRightAxeVertical = 0;
  
 		if(move.x!=0){JoyStickLeftAxeHorizontal = Mathf.Abs(move.x);}
 		if(move.y!=0){JoyStickLeftAxeVertical = Mathf.Abs(move.y);}
-		if(Rh!=0){JoyStickRightAxeHorizontal = Mathf.Abs(Rh);}
-		if(Rv!=0){JoyStickRightAxeVertical = Mathf.Abs(Rv);}
  
 		// Speed is the sum of both axis magnitudes, so a diagonal can exceed 1: (0.6, 0.8) gives
 		// 1.4.
 		JoystickSpeed = Mathf.Abs(JoyStickLeftAxeHorizontal+JoyStickLeftAxeVertical);
  
-		float JoystickSpeedRight = Mathf.Abs(JoyStickRightAxeHorizontal+JoyStickRightAxeVertical);
-		float Speed = JoystickSpeed;
 		// UpdateAnimator must run before the Translate below. It raises small speeds to 0.25, and
 		// LimitPlayerSpeed lowers JoystickSpeed.
 		UpdateAnimator(move);

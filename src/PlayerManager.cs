@@ -90,7 +90,7 @@ public class PlayerManager : MonoBehaviour
  
 	public float CheckEstateTimer;
 	public bool CameraResetToBackposition;
-	private Color TempC;
+	private Color StaminaBarColor;
 	private bool O_MoveForward;
 	private bool O_MoveBackwards;
 	private bool O_RotateLeft;
@@ -154,25 +154,25 @@ public class PlayerManager : MonoBehaviour
 		}
 		if(FadeInStaminaBar)
 		{
-			TempC = SliderFG.color;
+			StaminaBarColor = SliderFG.color;
 			// The alpha moves by 0.05 per frame, so a full fade between 0 and 1 takes 20 frames.
-			TempC.a+=0.05f;
-			if(TempC.a>1)
+			StaminaBarColor.a+=0.05f;
+			if(StaminaBarColor.a>1)
 			{
-				TempC.a=1;
+				StaminaBarColor.a=1;
 			}
-			SliderFG.color=TempC;
-			SliderBG.color=TempC;
-		}else if(TempC.a>=0)
+			SliderFG.color=StaminaBarColor;
+			SliderBG.color=StaminaBarColor;
+		}else if(StaminaBarColor.a>=0)
 		{
-			TempC = SliderFG.color;
-			TempC.a-=0.05f;
-			if(TempC.a<0)
+			StaminaBarColor = SliderFG.color;
+			StaminaBarColor.a-=0.05f;
+			if(StaminaBarColor.a<0)
 			{
-				TempC.a=0;
+				StaminaBarColor.a=0;
 			}
-			SliderFG.color = TempC;
-			SliderBG.color = TempC;
+			SliderFG.color = StaminaBarColor;
+			SliderBG.color = StaminaBarColor;
 		}
 		// PlayerTired is set when stamina reaches 0 and cleared only once it climbs above 5. The
 		// player therefore walks for at least 5 seconds before running again.
@@ -527,10 +527,10 @@ public class PlayerManager : MonoBehaviour
 		Vector3 Spread = Random.insideUnitCircle * 1f;
 		Spread.z = 8 + Player_Aiming + WeaponAccuracy;
 		Spread = transform.TransformDirection(Spread.normalized);
-		Ray ray2 = new Ray(PlayerPos, Spread);
+		Ray ray = new Ray(PlayerPos, Spread);
 		RaycastHit hitInfo;
  
-		if (Physics.Raycast(ray2, out hitInfo,RayDistance)) 
+		if (Physics.Raycast(ray, out hitInfo,RayDistance)) 
 		{
 			if(hitInfo.transform.tag=="EnemyGangster")
 			{
@@ -649,9 +649,9 @@ public class PlayerManager : MonoBehaviour
 				{
 					Vector3 EnemyPos = CurrentBuilding.EnemyGangsters[i].transform.position;
 					EnemyPos.y+=1.5f;
-					Vector3 Spread = CurrentBuilding.EnemyGangsters[i].transform.TransformDirection(Vector3.forward) * (RayDistance);
+					Vector3 Forward = CurrentBuilding.EnemyGangsters[i].transform.TransformDirection(Vector3.forward) * (RayDistance);
 					RaycastHit hitInfo;
-					Ray ray = new Ray(EnemyPos, Spread);
+					Ray ray = new Ray(EnemyPos, Forward);
 					// Only the first collider on the enemy's forward ray counts, so anything in
 					// between hides the player. When the ray hits nothing, CanSeePlayer keeps its
 					// last value.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One short test a job of shared/jobs.md, in its order.
+// One short test for each thing the player can do.
 public class Jobs : Play
 {
 	[Fact]
